@@ -68,7 +68,7 @@ public class GameContainer : MonoBehaviour
 		for(int i=0;i<20;i++){
 			Stone item = (GameObject.Instantiate(stone) as GameObject).GetComponent<Stone>();
 			item.transform.position = new Vector3(-20,-20,-20);
-			stone.gameObject.SetActive(false);
+			item.gameObject.SetActive(false);
 			stoneBundle.Add(item);
 		}
 	}

@@ -3,6 +3,9 @@ using UnityEngine;
 public enum kControlState {
 	kUIControlStateNormal = 0,
 	kUIControlStateHighlighted = 1,
+	Normal = kUIControlStateNormal,
+	Highlighted = kUIControlStateHighlighted,
+	OutOfBound = 2,
 };
 
 public class kButtonControl : kControl {
@@ -18,6 +21,7 @@ public class kButtonControl : kControl {
 	public kButtonControl(string data, float scale, Vector2 offset) {
 		string[] args = data.Split(';');
 		_image = (Texture2D)Resources.Load(args[0]);
+		_highlight = kCommon.createHighlight(_image);
 		_frame = kCommon.convertFrame(args[1], scale, offset);
 		_methodName = args[2];
 	}
@@ -37,6 +41,6 @@ public class kButtonControl : kControl {
 			return;
 		}
 		
-		GUI.DrawTexture(_frame, _image);
+		GUI.DrawTexture(_frame, _state == kControlState.Highlighted ? _highlight : _image);
 	}
 }

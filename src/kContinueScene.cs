@@ -7,6 +7,9 @@ public class kContinueScene : kScene {
 	}
 
 	public void setup() {
+		string scoreText = kCommon.getScore().ToString() + " pt";
+		((kLabelControl)_controls[1]).text = scoreText;
+		((kLabelControl)_controls[2]).text = kCommon.getGem().ToString();
 	}
 	
 	public void btnContinueRetry_Click(kButtonControl sender) {

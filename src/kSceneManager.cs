@@ -32,6 +32,7 @@ public class kSceneManager : MonoBehaviour, IHandler
 	public static void SetSound(bool isOn)
 	{
 		s_Instanse._isSoundOn = isOn;
+		AudioListener.volume = isOn ? 1f : 0f;
 	}
 	public static kSceneManager shareInstanse()
 	{
@@ -130,7 +131,7 @@ public class kSceneManager : MonoBehaviour, IHandler
 			_heightScreen = Screen.width;
 		}
 		
-		_isSoundOn = false;
+		SetSound(false);
 		
 		_lastSceneType = _currSceneType = kSceneType.TopScene;
 		

@@ -13,6 +13,8 @@ public class kSwitchButtonControl : kButtonControl {
 		string[] args = data.Split(';');
 		_image = (Texture2D)Resources.Load(args[0]);
 		_offImage = (Texture2D)Resources.Load(args[1]);
+		_highlight = kCommon.createHighlight(_image);
+		_offHighlight = kCommon.createHighlight(_offImage);
 		_frame = kCommon.convertFrame(args[2], scale, offset);
 		_methodName = args[3];
 		_isOn = false;
@@ -37,10 +39,10 @@ public class kSwitchButtonControl : kButtonControl {
 		}
 		
 		if (_isOn) {
-			GUI.DrawTexture(_frame, _image);
+			GUI.DrawTexture(_frame, _state == kControlState.Highlighted ? _highlight : _image);
 		}
 		else {
-			GUI.DrawTexture(_frame, _offImage);
+			GUI.DrawTexture(_frame, _state == kControlState.Highlighted ? _offHighlight : _offImage);
 		}
 	}
 }

@@ -1,0 +1,4 @@
+public struct kSize {
+	public float width;
+	public float height;
+}
