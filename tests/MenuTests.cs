@@ -282,4 +282,32 @@ public class MenuTests : EngineTest
 		Host.Frame(0.1f);
 		Assert.True(left == null);
 	}
+
+	[Fact]
+	public void EveryLayoutBuildsItsControlsWithHandlersAndImages()
+	{
+		Boot();
+		foreach (kSceneType type in System.Enum.GetValues<kSceneType>())
+		{
+			kSceneManager.shareInstanse().ShowScene(type);
+			kScene scene = kSceneManager.GetCurrentScene();
+			Assert.All(scene.controls, c => Assert.True(c is kLabelControl || Get<Texture>(c, "_image") != null));
+			Assert.All(scene.controls.OfType<kButtonControl>(), b => Assert.True(scene.respondsToSelector(b.methodName)));
+			Assert.All(scene.controls.OfType<kSwitchButtonControl>(), b => Assert.NotNull(Get<Texture>(b, "_offImage")));
+			Assert.True(!(scene is kGameScene) || Get<Texture>(scene, "_manualTexture") != null);
+		}
+	}
+
+	[Fact]
+	public void LayoutLabelsScaleToTheScreenWithTheirFontColourAndAlignment()
+	{
+		Screen.width = 384;
+		Screen.height = 800;
+		Boot();
+		kSceneManager.ChangeResultScene(9);
+		Host.Frame(0.1f);
+		Drawn best = Host.drawn[2];
+		Assert.Equal(new Rect(4.5f, 287.5f, 375, 50), best.rect);
+		Assert.Equal(("Fonts/main", 40, new Color(1, 1, 0, 1), TextAnchor.MiddleCenter), (best.style.font.name, best.style.fontSize, best.style.normal.textColor, best.style.alignment));
+	}
 }

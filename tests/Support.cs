@@ -7,10 +7,14 @@ using static Helpers;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test starts on a fresh engine stand-in.
+// Each test starts on a fresh engine stand-in, with no scene manager left from another test.
 public abstract class EngineTest
 {
-	protected EngineTest() { Host.Reset(); }
+	protected EngineTest()
+	{
+		Host.Reset();
+		typeof(kSceneManager).GetField("s_Instanse", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+	}
 }
 
 public static class Helpers
@@ -163,7 +167,7 @@ public sealed class Game
 
 	public void Swipe(float dx)
 	{
-		Touch(TouchPhase.Began, 400, 600);
-		Touch(TouchPhase.Ended, 400 + dx, 600);
+		Touch(TouchPhase.Began, 400, 400);
+		Touch(TouchPhase.Ended, 400 + dx, 400);
 	}
 }
