@@ -93,38 +93,43 @@ public class GameplayTests : EngineTest
 		Assert.Contains("Empty Bundle", Host.logs);
 	}
 
-	[Fact]
-	public void DifficultyRisesWithTheScoreEveryThreeSeconds()
+	// A GameSpawner whose stone spawner only holds the settings.
+	static StoneSpawner Spawner()
 	{
 		GameSpawner spawner = Add<GameSpawner>();
 		spawner.stoneSpawner = Add<StoneSpawner>();
 		spawner.stoneSpawner.gameObject.SetActive(false);
+		return spawner.stoneSpawner;
+	}
+
+	[Fact]
+	public void DifficultyRisesWithTheScoreEveryThreeSeconds()
+	{
+		StoneSpawner stones = Spawner();
 		ScoreCounter.score = 120;
 		Host.Run(2.9f);
 		Assert.Equal(-0.7f, GameContainer.rockSpeed);
 		Host.Run(0.2f);
-		Assert.Equal((-0.9f, 1f, 2, -20f), (GameContainer.rockSpeed, spawner.stoneSpawner.spawnDelay, spawner.stoneSpawner.accuracy, Physics2D.gravity.y));
+		Assert.Equal((-0.9f, 1f, 2, -20f), (GameContainer.rockSpeed, stones.spawnDelay, stones.accuracy, Physics2D.gravity.y));
 		ScoreCounter.score = 350;
 		Host.Run(3f);
-		Assert.Equal((-1.3f, 0.5f, 1, -25f, 3), (GameContainer.rockSpeed, spawner.stoneSpawner.spawnDelay, spawner.stoneSpawner.accuracy, Physics2D.gravity.y, GameContainer.stoneRockCount));
+		Assert.Equal((-1.3f, 0.5f, 1, -25f, 3), (GameContainer.rockSpeed, stones.spawnDelay, stones.accuracy, Physics2D.gravity.y, GameContainer.stoneRockCount));
 		ScoreCounter.score = 550;
 		Host.Run(3f);
-		Assert.Equal((-2f, 0.2f, 0, -30f, 5), (GameContainer.rockSpeed, spawner.stoneSpawner.spawnDelay, spawner.stoneSpawner.accuracy, Physics2D.gravity.y, GameContainer.stoneRockCount));
+		Assert.Equal((-2f, 0.2f, 0, -30f, 5), (GameContainer.rockSpeed, stones.spawnDelay, stones.accuracy, Physics2D.gravity.y, GameContainer.stoneRockCount));
 	}
 
 	[Fact]
 	public void EachTierAppliesOnceAndNeverLowers()
 	{
-		GameSpawner spawner = Add<GameSpawner>();
-		spawner.stoneSpawner = Add<StoneSpawner>();
-		spawner.stoneSpawner.gameObject.SetActive(false);
+		StoneSpawner stones = Spawner();
 		ScoreCounter.score = 260;
 		Host.Run(3.1f);
-		spawner.stoneSpawner.spawnDelay = 7f;
+		stones.spawnDelay = 7f;
 		Host.Run(3f);
 		ScoreCounter.score = 120;
 		Host.Run(3f);
-		Assert.Equal((-1.3f, 7f), (GameContainer.rockSpeed, spawner.stoneSpawner.spawnDelay));
+		Assert.Equal((-1.3f, 7f), (GameContainer.rockSpeed, stones.spawnDelay));
 		ScoreCounter.score = 700;
 		GameContainer.stoneRockCount = 1;
 		Host.Run(3f);

@@ -92,6 +92,8 @@ public class MenuTests : EngineTest
 	{
 		Boot();
 		Tap(384, 640);
+		Tap(384, 940);
+		Assert.Equal(1f, Time.timeScale);
 		Tap(698, 70);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.DoesNotContain("btn_pause", Drawn());
@@ -239,15 +241,6 @@ public class MenuTests : EngineTest
 		Assert.Equal("btn_sound_off(Clone)", Drawn()[1]);
 		Touch(TouchPhase.Ended, 100, 181);
 		Assert.True(kSceneManager.GetSound());
-	}
-
-	[Fact]
-	public void HiddenControlsTakeNoTouch()
-	{
-		Boot();
-		Tap(384, 640);
-		Tap(384, 940);
-		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
