@@ -65,7 +65,7 @@ public class GameplayTests : EngineTest
 		Assert.True(container.g_stone.activeSelf);
 		Host.Run(2f);
 		spawner.enabled = false;
-		Stone stone = Assert.Single(((Stone[])Object.FindObjectsOfType(typeof(Stone))).Where(s => s.isActive));
+		Stone stone = Assert.Single((Stone[])Object.FindObjectsOfType(typeof(Stone)), s => s.isActive);
 		Assert.Equal(19, GameContainer.stoneBundle.Count);
 		Assert.Contains(stone.transform.position, spawner.spawnPoint.Select(p => p.transform.position));
 		Assert.InRange(stone.transform.localScale.x, 0.1f, 0.2f);
