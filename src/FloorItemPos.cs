@@ -19,13 +19,13 @@ public class FloorItemPos : MonoBehaviour {
 
     public void SpawnItemRandomLine(GameObject item)
     {
-        int randomLine = Random.Range(0, lineItemList.Count - 1);
+        int randomLine = Random.Range(0, lineItemList.Count);
         lineItemList[randomLine].SpawnItem(item);
     }
 
     public void SpawnDiamond(GameObject item)
     {
-        int randomLine = Random.Range(0, lineItemList.Count - 1);
+        int randomLine = Random.Range(0, lineItemList.Count);
         lineItemList[randomLine].SpawnDiamond(item);
     }
 	// Update is called once per frame

@@ -12,7 +12,7 @@ public class StoneRockSpawner : MonoBehaviour {
         {
             if (spawnPos.Count > 0)
             {
-                randomPos = Random.Range(0, spawnPos.Count - 1);
+                randomPos = Random.Range(0, spawnPos.Count);
                 if (GameContainer.stoneRock != null)
                 {
                     GameObject stoneRock = Instantiate(GameContainer.stoneRock, spawnPos[randomPos].transform.position, spawnPos[randomPos].transform.rotation) as GameObject;

@@ -26,7 +26,7 @@ public class StoneSpawner : MonoBehaviour {
                 critical = 0;
             }
             else
-                randomPos = Random.Range(0, spawnPoint.Length - 1);
+                randomPos = Random.Range(0, spawnPoint.Length);
             randomSize = Random.Range(0.1f, 0.2f);
             stone = GameContainer.GetStoneFromBundle();
 

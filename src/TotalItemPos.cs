@@ -10,7 +10,7 @@ public class TotalItemPos : MonoBehaviour {
         randomChance = Random.Range(0, 3);
         if (randomChance < 2)
         {
-            int maxCoin = Random.Range(0, floorItemList.Count - 1);
+            int maxCoin = Random.Range(0, floorItemList.Count);
             for (int i = 0; i <= maxCoin; i++)
             {
                 floorItemList[i].SpawnItemRandomLine(GameContainer.coin);
@@ -18,7 +18,7 @@ public class TotalItemPos : MonoBehaviour {
         }
         else if (randomChance == 2)
         {
-            floorItemList[Random.Range(0, floorItemList.Count - 1)].SpawnDiamond(GameContainer.diamond);
+            floorItemList[Random.Range(0, floorItemList.Count)].SpawnDiamond(GameContainer.diamond);
         }
 	}
 	

@@ -73,6 +73,12 @@ public class GameplayTests : EngineTest
 		Host.Run(10f);
 		Assert.False(stone.gameObject.activeSelf);
 		Assert.Equal(20, GameContainer.stoneBundle.Count);
+		spawner.spawnPoint = spawner.spawnPoint.Take(2).ToArray();
+		spawner.accuracy = 99;
+		spawner.spawnDelay = 0f;
+		spawner.enabled = true;
+		Host.Run(1f);
+		Assert.Contains((Stone[])Object.FindObjectsOfType(typeof(Stone)), s => s.transform.position.Equals(new Vector3(5, 20, 0)));
 	}
 
 	[Fact]
@@ -311,6 +317,13 @@ public class GameplayTests : EngineTest
 		total.floorItemList[0].SpawnDiamond(GameContainer.diamond);
 		GameObject diamond = Clones().Except(items).Single();
 		Assert.Equal(new Vector3(3, 0, 0), diamond.transform.parent.position);
+		for (int i = 0; i < 20; i++)
+		{
+			total.floorItemList[1].SpawnItemRandomLine(GameContainer.coin);
+			total.floorItemList[1].SpawnDiamond(GameContainer.diamond);
+		}
+		Transform lastLine = total.floorItemList[1].lineItemList[1].transform;
+		Assert.Equal(2, Clones().Where(c => c.transform.parent.parent == lastLine).Select(c => c.name).Distinct().Count());
 	}
 
 	[Fact]
