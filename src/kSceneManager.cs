@@ -221,7 +221,7 @@ public class kSceneManager : MonoBehaviour, IHandler
 	{
 		
 		
-		if(sceneType != kSceneType.ContinueScene && _lastSceneType != kSceneType.GameScene)
+		if(sceneType != kSceneType.ContinueScene && !(sceneType == kSceneType.GameScene && _currSceneType == kSceneType.ContinueScene))
 		{
 			DefaultScene();
 		}

@@ -268,10 +268,8 @@ public class MenuTests : EngineTest
 		kCommon.addGem(1);
 		kSceneManager.ChangeContinueScene(3);
 		Host.Frame(0.1f);
-		kSceneManager.ChangeResultScene(3);
-		Host.Frame(0.1f);
 		Assert.False(left == null);
-		kSceneManager.ChangeTopScene();
+		kSceneManager.ChangeResultScene(3);
 		Host.Frame(0.1f);
 		Assert.True(left == null);
 	}
