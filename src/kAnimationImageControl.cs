@@ -22,7 +22,7 @@ public class kAnimationImageControl : kControl {
 		_frame = kCommon.convertFrame( args[1], scale, offset);
 		_curIndex = 0;
 		
-		_eplased = _duration = float.Parse(args[2]);
+		_eplased = _duration = float.Parse(args[2], System.Globalization.CultureInfo.InvariantCulture);
 	}
 	
 	public override void render() {

@@ -18,7 +18,7 @@ public class kHightlightImageControl : kControl {
 		_image = (Texture2D)Resources.Load(imageName);
 		_frame = kCommon.convertFrame( args[1], scale, offset);
 		
-		_eplased = _duration = float.Parse(args[2]);
+		_eplased = _duration = float.Parse(args[2], System.Globalization.CultureInfo.InvariantCulture);
 		
 		_numberDisplay = 0;
 		_totalDisplay = int.Parse(args[3]);

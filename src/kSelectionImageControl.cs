@@ -24,7 +24,7 @@ public class kSelectionImageControl : kImageControl {
 	}
 	
 	public override void render () {
-		if (_curTexture != null)
+		if (_curTexture != null && !_hidden)
 		{
 			GUI.DrawTexture(_frame, _curTexture);
 		}

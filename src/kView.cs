@@ -76,10 +76,10 @@ public class kView
 		{
 			if(subview.hitTest(point))
 			{
-				return false;
+				return true;
 			}
 		}
-		return true;
+		return _frame.Contains(point);
 	}
 	
 	public virtual void render()

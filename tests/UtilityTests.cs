@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using BabilonTower;
 using UnityEngine;
@@ -59,6 +60,10 @@ public class UtilityTests : EngineTest
 		Vector3 v = new Vector3(1.5f, -2f, 3.25f);
 		Assert.Equal(v, kSupport.StringToVector3(kSupport.Vector3ToString(v)));
 		Assert.Equal(new Vector3(1, 2, 3), kSupport.StringToVector3("1,2,3,4"));
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		Assert.Equal(v, kSupport.StringToVector3(kSupport.Vector3ToString(v)));
+		CultureInfo.CurrentCulture = culture;
 	}
 
 	[Fact]
@@ -80,13 +85,14 @@ public class UtilityTests : EngineTest
 	public void ViewTreeProtocolAndSceneControlLists()
 	{
 		kView root = new kView(), a = new kView(), b = new kView(new Rect(0, 0, 5, 5));
-		Assert.True(root.hitTest(Vector2.zero));
+		Assert.False(root.hitTest(Vector2.zero));
 		root.addSubview(a);
 		root.insertView(b, 0);
 		root.insertView(new kView(), 5);
 		Assert.Equal((b, a, -1), (root.viewAtIndex(0), root.viewAtIndex(1), root.indexOfView(root)));
 		Assert.Null(root.viewAtIndex(2));
-		Assert.False(root.hitTest(Vector2.zero));
+		Assert.True(root.hitTest(Vector2.zero));
+		Assert.False(root.hitTest(new Vector2(5, 0)));
 		root.removeView(b);
 		root.removeViewAtIndex(0);
 		Assert.Empty(root.subviews);
@@ -123,7 +129,10 @@ public class UtilityTests : EngineTest
 	[Fact]
 	public void HighlightImageBlinksThenHidesAfterItsCount()
 	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		kHightlightImageControl control = new kHightlightImageControl("Basecode/image_bs/warning;0,0,10,10;0.1;4", 1f, Vector2.zero);
+		CultureInfo.CurrentCulture = culture;
 		Host.Frame(0.1f);
 		for (int i = 0; i < 5; i++) control.render();
 		Assert.Equal(2, Host.drawn.Count);
@@ -144,5 +153,8 @@ public class UtilityTests : EngineTest
 		control.render();
 		Assert.Equal("paused", Last());
 		Assert.Equal(new Rect(1, 2, 3, 4), Host.drawn[0].rect);
+		control.hidden = true;
+		control.render();
+		Assert.Single(Host.drawn);
 	}
 }

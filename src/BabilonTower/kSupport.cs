@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 namespace BabilonTower
 {
@@ -11,9 +12,9 @@ namespace BabilonTower
         {
             Vector3 res;
             string[] item = str.Split(',');
-            res.x = float.Parse(item[0]);
-            res.y = float.Parse(item[1]);
-            res.z = float.Parse(item[2]);
+            res.x = float.Parse(item[0], CultureInfo.InvariantCulture);
+            res.y = float.Parse(item[1], CultureInfo.InvariantCulture);
+            res.z = float.Parse(item[2], CultureInfo.InvariantCulture);
             return res;
         }
         /// <summary>
@@ -21,7 +22,7 @@ namespace BabilonTower
         /// </summary>
         public static string Vector3ToString(Vector3 vec)
         {
-            return vec.x + "," + vec.y + "," + vec.z;
+            return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}", vec.x, vec.y, vec.z);
         }
     }
 }
