@@ -94,8 +94,8 @@ public class StickerMan : MonoBehaviour {
         this.rigidbody.AddForce(new Vector3(0f, 0, GameContainer.rock.transform.position.z - sticker.transform.position.z) * 50);
     }
 
-	// Update is called once per frame
-	void Update () {
+	// FixedUpdate is called once per physics step
+	void FixedUpdate () {
         if (!isStart)
         {
             return;
