@@ -7,9 +7,9 @@ public class FollowCamera : MonoBehaviour {
     
 	// Use this for initialization
 	void Start () {
-        Vector3 starSpot = new Vector3(0f, 51f, -16f);
+        Vector3 startSpot = new Vector3(0f, 51f, -16f);
         this.gameObject.transform.position = iTweenPath.GetPath("CameraPath")[0];
-        iTween.MoveTo(this.gameObject, iTween.Hash("path", iTweenPath.GetPath("CameraPath"), "time", 6f, "easetype", iTween.EaseType.linear, "looktarget", starSpot, "oncomplete", "FocusStick"));
+        iTween.MoveTo(this.gameObject, iTween.Hash("path", iTweenPath.GetPath("CameraPath"), "time", 6f, "easetype", iTween.EaseType.linear, "looktarget", startSpot, "oncomplete", "FocusStick"));
 	}
 
 

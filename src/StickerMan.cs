@@ -104,7 +104,7 @@ public class StickerMan : MonoBehaviour {
         SimulPhys();
 	}
 
-    void CustomePhysics()
+    void CustomPhysics()
     {
  
     }

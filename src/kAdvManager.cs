@@ -11,15 +11,15 @@ public class kAdvManager : MonoBehaviour {
 	[SerializeField] string _pointUnit;
 	[SerializeField] string _twitter2;
 
-	static kAdvManager s_Instanse = null;
+	static kAdvManager s_Instance = null;
 	public static kAdvManager shareInstance()
 	{
-		return s_Instanse;
+		return s_Instance;
 	}
 
 	public void Awake() {
-		if (s_Instanse == null) {
-			s_Instanse = this;
+		if (s_Instance == null) {
+			s_Instance = this;
 			DontDestroyOnLoad(gameObject);
 		}
 		else {
@@ -98,7 +98,7 @@ public class kAdvManager : MonoBehaviour {
 		}
 	}
 
-	public void showAdvContinuScene() {
+	public void showAdvContinueScene() {
 		if (_platform == RuntimePlatform.Android) {
 			// AndroidJavaInterfaceへの参照を取得
 			AndroidJavaClass aCls = new AndroidJavaClass("com.syrovik.kadvmanager.kAdvController");

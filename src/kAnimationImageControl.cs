@@ -3,7 +3,7 @@ using UnityEngine;
 public class kAnimationImageControl : kControl {
 
 	Texture[] _textures;
-	float _eplased;
+	float _elapsed;
 	float _duration;
 	int _curIndex;
 	int _count;
@@ -22,7 +22,7 @@ public class kAnimationImageControl : kControl {
 		_frame = kCommon.convertFrame( args[1], scale, offset);
 		_curIndex = 0;
 		
-		_eplased = _duration = float.Parse(args[2], System.Globalization.CultureInfo.InvariantCulture);
+		_elapsed = _duration = float.Parse(args[2], System.Globalization.CultureInfo.InvariantCulture);
 	}
 	
 	public override void render() {
@@ -31,14 +31,14 @@ public class kAnimationImageControl : kControl {
 		}
 		
 		if (_duration > 0) {
-			if (_eplased >= _duration) {
-				_eplased = 0.0f;
+			if (_elapsed >= _duration) {
+				_elapsed = 0.0f;
 				_curIndex = _curIndex + 1;
 				if (_curIndex >= _count) {
 					_curIndex = 0;
 				}
 			}
-			_eplased += Time.deltaTime;
+			_elapsed += Time.deltaTime;
 			
 			GUI.DrawTexture(_frame, _textures[_curIndex]);
 			

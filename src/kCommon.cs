@@ -6,10 +6,10 @@ using System.Text;
 class kCommon{
 	private static  float offsetColor = 50f/255f;
 	
-	public static Vector2 convertPosistion( string strPos){
-		return convertPosistion(strPos,1.0f);
+	public static Vector2 convertPosition( string strPos){
+		return convertPosition(strPos,1.0f);
 	}
-	public static Vector2 convertPosistion( string strPos, float scale){
+	public static Vector2 convertPosition( string strPos, float scale){
 		string[] data = strPos.Split(',');
 		if(data.Length!=2){
 			throw new System.ArgumentException("String input must be \"**,**\"");
@@ -158,28 +158,28 @@ class kCommon{
     /// Seconds to "hh:mm:ss", e.g. 3725 gives "01:02:05". Hours of 100 or more print all their
     /// digits.
     /// </summary>
-    public static String ConvertIntToTime(int score)
+    public static String ConvertIntToTime(int seconds)
     {
         String time = "";
-        String hour = String.Empty, minus = String.Empty, second = String.Empty;
-        int tempHour = score / 3600;
+        String hour = String.Empty, minute = String.Empty, second = String.Empty;
+        int tempHour = seconds / 3600;
         if (tempHour < 10)
             hour = "0" + tempHour;
         else
             hour = tempHour.ToString();
-        score = score - tempHour * 3600;
-        int tempMinus = score / 60;
-        if (tempMinus < 10)
-            minus = "0" + tempMinus;
+        seconds = seconds - tempHour * 3600;
+        int tempMinute = seconds / 60;
+        if (tempMinute < 10)
+            minute = "0" + tempMinute;
         else
-            minus = tempMinus.ToString();
-        score = score - tempMinus * 60;
-        int tempSecond = score;
+            minute = tempMinute.ToString();
+        seconds = seconds - tempMinute * 60;
+        int tempSecond = seconds;
         if (tempSecond < 10)
             second = "0" + tempSecond;
         else
             second = tempSecond.ToString();
-        time = hour + ":" + minus + ":" + second;
+        time = hour + ":" + minute + ":" + second;
         return time;
     }
 }

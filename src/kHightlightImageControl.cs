@@ -3,7 +3,7 @@ using UnityEngine;
 public class kHightlightImageControl : kControl {
 
 	Texture2D _image;
-	float _eplased;
+	float _elapsed;
 	float _duration;
 	bool _display;
 	int _numberDisplay;
@@ -18,7 +18,7 @@ public class kHightlightImageControl : kControl {
 		_image = (Texture2D)Resources.Load(imageName);
 		_frame = kCommon.convertFrame( args[1], scale, offset);
 		
-		_eplased = _duration = float.Parse(args[2], System.Globalization.CultureInfo.InvariantCulture);
+		_elapsed = _duration = float.Parse(args[2], System.Globalization.CultureInfo.InvariantCulture);
 		
 		_numberDisplay = 0;
 		_totalDisplay = int.Parse(args[3]);
@@ -41,8 +41,8 @@ public class kHightlightImageControl : kControl {
 		}
 
 		if (_duration > 0) {
-			if (_eplased >= _duration) {
-				_eplased = 0.0f;
+			if (_elapsed >= _duration) {
+				_elapsed = 0.0f;
 				_display = !_display;
 				
 				_numberDisplay = _numberDisplay + 1;
@@ -51,7 +51,7 @@ public class kHightlightImageControl : kControl {
 					_hidden = true;
 				}
 			}
-			_eplased += Time.deltaTime;
+			_elapsed += Time.deltaTime;
 
 			if (_display) {
 				Rect frame = _frame;

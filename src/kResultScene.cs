@@ -5,7 +5,7 @@ class kResultScene : kScene {
 	int _score;
 
 	public kResultScene(string size) : base(size) {
-		kAdvManager advController = kSceneManager.shareInstanse().advManager;
+		kAdvManager advController = kSceneManager.shareInstance().advManager;
 		advController.GASendView(kGAViewType.result);
 	}
 
@@ -23,18 +23,18 @@ class kResultScene : kScene {
 
 	public void btnTop_Click(kButtonControl sender) {
 		kSceneManager.ChangeTopScene();
-		kAdvManager advController = kSceneManager.shareInstanse().advManager;
+		kAdvManager advController = kSceneManager.shareInstance().advManager;
 		advController.GASendEvent(kGAViewType.result, kGALabelType.EventTopID);
 		advController.GASendView(kGAViewType.top);
 	}
 
 	public void btnGamefeat_Click(kButtonControl sender) {
-		kAdvManager advController = kSceneManager.shareInstanse().advManager;
+		kAdvManager advController = kSceneManager.shareInstance().advManager;
 		advController.showGameFeat();
 	}
 
 	public void btnMiberixGame_Click(kButtonControl sender) {
-		kAdvManager advController = kSceneManager.shareInstanse().advManager;
+		kAdvManager advController = kSceneManager.shareInstance().advManager;
 		advController.showMiberixGame();
 		advController.GASendEvent(kGAViewType.result, kGALabelType.EventMiberixID);
 		advController.GASendView(kGAViewType.miberixgames);
@@ -42,18 +42,18 @@ class kResultScene : kScene {
 	}
 
 	public void btnTwitter_Click(kButtonControl sender) {
-		kAdvManager advController = kSceneManager.shareInstanse().advManager;
+		kAdvManager advController = kSceneManager.shareInstance().advManager;
 		advController.showTwitter(_score);
 		advController.GASendEvent(kGAViewType.result, kGALabelType.EventTwitterID);
 	}
 
 	public void btnGameSelection_Click(kButtonControl sender) {
-		kAdvManager advController = kSceneManager.shareInstanse().advManager;
+		kAdvManager advController = kSceneManager.shareInstance().advManager;
 		advController.showGameSelection();
 	}
 
 	public void btnLine_Click(kButtonControl sender) {
-		kAdvManager advController = kSceneManager.shareInstanse().advManager;
+		kAdvManager advController = kSceneManager.shareInstance().advManager;
 		advController.showLine(_score);
 	}
 

@@ -11,7 +11,7 @@ public class kScene : kProtocol
 	protected Rect _controlFrame;
 	protected kSize _size;
 	protected float _scale;
-	protected Vector2 _scaleOffset;		// widht and height offset when display
+	protected Vector2 _scaleOffset;		// width and height offset when display
 	
 	private const float OffsetBoundBase = 30f;
 	private static float s_OffsetBound = 30f;
@@ -42,10 +42,10 @@ public class kScene : kProtocol
 			_size = value;
 			float sWidth = Screen.width;
 			float sHeight = Screen.height;
-			float tempScale1 = sWidth / _size.width;
-			float tempScale2 = sHeight / _size.height;
+			float widthScale = sWidth / _size.width;
+			float heightScale = sHeight / _size.height;
 			
-			_scale = Mathf.Max(tempScale1 , tempScale2);
+			_scale = Mathf.Max(widthScale , heightScale);
 			
 			s_OffsetBound = OffsetBoundBase * _scale;
 			_size.width *= _scale;

@@ -12,7 +12,7 @@ public class kSceneManager : MonoBehaviour, IHandler
 	#region Declare	
 	[SerializeField] private kAdvManager _advManager;
 	
-	private static kSceneManager s_Instanse = null;
+	private static kSceneManager s_Instance = null;
 	private int _score;
 	
 	//touch event check param
@@ -27,32 +27,32 @@ public class kSceneManager : MonoBehaviour, IHandler
 	#region Static
 	public static bool GetSound()
 	{
-		return s_Instanse.isSoundOn;
+		return s_Instance.isSoundOn;
 	}
 	public static void SetSound(bool isOn)
 	{
-		s_Instanse._isSoundOn = isOn;
+		s_Instance._isSoundOn = isOn;
 		AudioListener.volume = isOn ? 1f : 0f;
 	}
-	public static kSceneManager shareInstanse()
+	public static kSceneManager shareInstance()
 	{
-		return s_Instanse;
+		return s_Instance;
 	}
 	public static void ChangeTopScene()
 	{ 
-		s_Instanse.ShowScene(kSceneType.TopScene); 
+		s_Instance.ShowScene(kSceneType.TopScene); 
 	}
 	public static void ChangeResultScene(int score)
 	{
-		s_Instanse.ShowResultScene(score); 
+		s_Instance.ShowResultScene(score); 
 	}
 	public static void ChangeGameScene()
 	{ 
-		s_Instanse.ShowScene(kSceneType.GameScene); 
+		s_Instance.ShowScene(kSceneType.GameScene); 
 	}
 	public static void ChangeManualScene()
 	{
-		s_Instanse.ShowScene(kSceneType.ManualScene); 
+		s_Instance.ShowScene(kSceneType.ManualScene); 
 	}
 	public static void ChangeContinueScene(int score)
 	{
@@ -61,16 +61,16 @@ public class kSceneManager : MonoBehaviour, IHandler
 	    
 		if (kCommon.getGem() > 0)
 		{
-		 	s_Instanse.ShowScene(kSceneType.ContinueScene); 	
+		 	s_Instance.ShowScene(kSceneType.ContinueScene); 	
 		}
 		else
 		{
-			s_Instanse.ShowResultScene(score);
+			s_Instance.ShowResultScene(score);
 		}
 	}
 	public static kScene GetCurrentScene()
 	{
-		return s_Instanse._currScene; 
+		return s_Instance._currScene; 
 	}
 	#endregion
 	#region Accessors
@@ -105,9 +105,9 @@ public class kSceneManager : MonoBehaviour, IHandler
 		else
 			_isTouchDevice = false;
 		
-		if(s_Instanse == null)
+		if(s_Instance == null)
 		{
-			s_Instanse = this;
+			s_Instance = this;
 			DontDestroyOnLoad(gameObject);
 		}
 		else
@@ -138,7 +138,7 @@ public class kSceneManager : MonoBehaviour, IHandler
 		//send GA
 		_advManager.GASendView(kGAViewType.top);
 				
-		s_Instanse.ShowScene(kSceneType.TopScene);
+		s_Instance.ShowScene(kSceneType.TopScene);
 	}
 	
 	// Update is called once per frame
@@ -329,7 +329,7 @@ public class kSceneManager : MonoBehaviour, IHandler
 		}
 		else if (_currSceneType == kSceneType.ContinueScene)
 		{
-		 	_advManager.showAdvContinuScene();
+		 	_advManager.showAdvContinueScene();
 		    ((kContinueScene)_currScene).setup();
 		}
 	}
@@ -356,7 +356,7 @@ public class kSceneManager : MonoBehaviour, IHandler
 		parser.Parse(reader, this);
 	}
 	#endregion
-	#region Load GameScene addtive
+	#region Load GameScene additive
 	IEnumerator LoadGameScene()
 	{
 	    Handheld.SetActivityIndicatorStyle(AndroidActivityIndicatorStyle.Large);

@@ -23,30 +23,30 @@ internal class kTopScene : kScene
 	
 	public void btnGameSelection_Click(kButtonControl sender)
 	{
-	    kSceneManager.shareInstanse().advManager.showGameSelection();
+	    kSceneManager.shareInstance().advManager.showGameSelection();
 	}
 	public void btnMrdAstaWall_Click(kButtonControl sender)
 	{
-		kSceneManager.shareInstanse().advManager.showMrdAstaWall();
+		kSceneManager.shareInstance().advManager.showMrdAstaWall();
 	}
 	public void btnManual_Click(kButtonControl sender)
 	{
 		kSceneManager.ChangeManualScene();
 		
-		kAdvManager advManager = kSceneManager.shareInstanse().advManager; 	
+		kAdvManager advManager = kSceneManager.shareInstance().advManager; 	
 		advManager.GASendEvent(kGAViewType.top, kGALabelType.EventHowToID);
 		
 		advManager.GASendView(kGAViewType.howto);
 	}
     public void btnReview_Click(kButtonControl sender)
    	{
-   	    kAdvManager advManager = kSceneManager.shareInstanse().advManager; 	
+   	    kAdvManager advManager = kSceneManager.shareInstance().advManager; 	
 		advManager.showReview();
 		advManager.GASendEvent(kGAViewType.top, kGALabelType.EventReviewID);
    	}
 	public void btnTwitter_Click(kButtonControl sender)
 	{
-	 	kAdvManager advManager = kSceneManager.shareInstanse().advManager; 	
+	 	kAdvManager advManager = kSceneManager.shareInstance().advManager; 	
 		advManager.showTwitter();
 		
 		advManager.GASendEvent(kGAViewType.top, kGALabelType.EventTwitterID);
@@ -57,21 +57,21 @@ internal class kTopScene : kScene
 	}
 	public void btnLeaderboard_Click(kButtonControl sender)
 	{
-	    kAdvManager advManager = kSceneManager.shareInstanse().advManager; 	
+	    kAdvManager advManager = kSceneManager.shareInstance().advManager; 	
 		advManager.showLeaderboard();		
 	    advManager.GASendEvent(kGAViewType.top, kGALabelType.EventLeaderBoard);	
 	    advManager.GASendView(kGAViewType.ranking);
 	}
 	public void btnMiberixGame_Click(kButtonControl sender)
 	{
-	  kAdvManager advManager = kSceneManager.shareInstanse().advManager;
+	  kAdvManager advManager = kSceneManager.shareInstance().advManager;
 	  advManager.showMiberixGame();
       advManager.GASendEvent(kGAViewType.top, kGALabelType.EventMiberixID);
       advManager.GASendView(kGAViewType.miberixgames);
 	}
 	public void btnGamefeat_Click(kButtonControl sender)
 	{
-	 	kAdvManager advManager = kSceneManager.shareInstanse().advManager;
+	 	kAdvManager advManager = kSceneManager.shareInstance().advManager;
 	  	advManager.showGameFeat();
 	}
 }

@@ -280,7 +280,7 @@ public class MenuTests : EngineTest
 		Boot();
 		foreach (kSceneType type in System.Enum.GetValues<kSceneType>())
 		{
-			kSceneManager.shareInstanse().ShowScene(type);
+			kSceneManager.shareInstance().ShowScene(type);
 			kScene scene = kSceneManager.GetCurrentScene();
 			Assert.All(scene.controls, c => Assert.True(c is kLabelControl || Get<Texture>(c, "_image") != null));
 			Assert.All(scene.controls.OfType<kButtonControl>(), b => Assert.True(scene.respondsToSelector(b.methodName)));

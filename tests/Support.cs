@@ -13,7 +13,7 @@ public abstract class EngineTest
 	protected EngineTest()
 	{
 		Host.Reset();
-		typeof(kSceneManager).GetField("s_Instanse", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		typeof(kSceneManager).GetField("s_Instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 	}
 }
 

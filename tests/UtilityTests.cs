@@ -12,8 +12,8 @@ public class UtilityTests : EngineTest
 	[Fact]
 	public void PositionsSizesAndFramesFromLayoutStrings()
 	{
-		Assert.Equal(new Vector2(20, 40), kCommon.convertPosistion("10,20", 2f));
-		Assert.Throws<ArgumentException>(() => kCommon.convertPosistion("10,20,30"));
+		Assert.Equal(new Vector2(20, 40), kCommon.convertPosition("10,20", 2f));
+		Assert.Throws<ArgumentException>(() => kCommon.convertPosition("10,20,30"));
 		kSize size = kCommon.convertSize("100,50", 2f);
 		Assert.Equal((200f, 100f), (size.width, size.height));
 		size = kCommon.convertSize("*,junk");
