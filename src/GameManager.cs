@@ -82,7 +82,7 @@ public class GameContainer : MonoBehaviour
 			return null;
 		}
 		stoneBundle[0].gameObject.SetActive(true);
-		tempStoneItem = stoneBundle[0].GetComponent<Stone>();
+		tempStoneItem = stoneBundle[0];
 		stoneBundle.Remove(tempStoneItem);
 		return tempStoneItem;
 	}
@@ -143,7 +143,7 @@ public class ScoreCounter : MonoBehaviour
     void Update()
     {
         // One point per 5 units the meter drops below zero, e.g. y = -523 gives 104.
-        score = Mathf.FloorToInt((float)(pointMetter.position.y * -1f) / 5f);
+        score = Mathf.FloorToInt(pointMetter.position.y * -1f / 5f);
         score_Lbl.text = score.ToString();
         if (isUpdateItem)
         {

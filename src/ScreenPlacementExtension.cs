@@ -19,19 +19,19 @@ public static class ScreenPlacementExtension
     }
     public static void ScreenPlacement(this Transform target, ScreenPosition position)
     {
-        target.transform.DoScreenPlacement(position, Vector2.zero, Camera.main);
+        target.DoScreenPlacement(position, Vector2.zero, Camera.main);
     }
     public static void ScreenPlacement(this Transform target, ScreenPosition position, Camera renderingCamera)
     {
-        target.transform.DoScreenPlacement(position, Vector2.zero, renderingCamera);
+        target.DoScreenPlacement(position, Vector2.zero, renderingCamera);
     }
     public static void ScreenPlacement(this Transform target, ScreenPosition position, Vector2 pixelsFromEdge)
     {
-        target.transform.DoScreenPlacement(position, pixelsFromEdge, Camera.main);
+        target.DoScreenPlacement(position, pixelsFromEdge, Camera.main);
     }
     public static void ScreenPlacement(this Transform target, ScreenPosition position, Vector2 pixelsFromEdge, Camera renderingCamera)
     {
-        target.transform.DoScreenPlacement(position, pixelsFromEdge, renderingCamera);
+        target.DoScreenPlacement(position, pixelsFromEdge, renderingCamera);
     }
 
     private static void DoScreenPlacement(this Transform target, ScreenPosition position, Vector2 pixelsFromEdge, Camera renderingCamera)
@@ -68,6 +68,6 @@ public static class ScreenPlacementExtension
                 moveTo = renderingCamera.ScreenToWorldPoint(new Vector3(Screen.width - pixelsFromEdge.x, pixelsFromEdge.y, zDepth));
                 break;
         }
-        target.transform.position = moveTo;
+        target.position = moveTo;
     }
 }

@@ -154,8 +154,7 @@ public class kAdvManager : MonoBehaviour {
 			AndroidJavaClass aCls = new AndroidJavaClass("com.syrovik.kadvmanager.kAdvController");
 			AndroidJavaClass uCls = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject aCurrentActivity = uCls.GetStatic<AndroidJavaObject>("currentActivity");
-			string sScore = string.Empty + score.ToString();
-			string aText = _kGameTitle + _twitter1 + sScore + _pointUnit + _twitter2 + "#" + _kHashTag + " http://games.example/adlink/?t=" + _kHashTag;
+			string aText = _kGameTitle + _twitter1 + score + _pointUnit + _twitter2 + "#" + _kHashTag + " http://games.example/adlink/?t=" + _kHashTag;
 			aCls.CallStatic("kAdvManager_ShowTwitter", aCurrentActivity, aText);
 		}
 	}
@@ -166,8 +165,7 @@ public class kAdvManager : MonoBehaviour {
 			AndroidJavaClass aCls = new AndroidJavaClass("com.syrovik.kadvmanager.kAdvController");
 			AndroidJavaClass uCls = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject aCurrentActivity = uCls.GetStatic<AndroidJavaObject>("currentActivity");
-			string sScore = string.Empty + score.ToString();
-			string aText = _kGameTitle + _twitter1 + sScore + _pointUnit + _twitter2 + "#" + _kHashTag + " http://games.example/adlink/?t=" + _kHashTag;
+			string aText = _kGameTitle + _twitter1 + score + _pointUnit + _twitter2 + "#" + _kHashTag + " http://games.example/adlink/?t=" + _kHashTag;
 			aCls.CallStatic("kAdvManager_ShowLine", aCurrentActivity, aText);
 		}
 	}

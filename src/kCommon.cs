@@ -160,7 +160,6 @@ class kCommon{
     /// </summary>
     public static String ConvertIntToTime(int seconds)
     {
-        String time = "";
         String hour = String.Empty, minute = String.Empty, second = String.Empty;
         int tempHour = seconds / 3600;
         if (tempHour < 10)
@@ -179,7 +178,6 @@ class kCommon{
             second = "0" + tempSecond;
         else
             second = tempSecond.ToString();
-        time = hour + ":" + minute + ":" + second;
-        return time;
+        return hour + ":" + minute + ":" + second;
     }
 }

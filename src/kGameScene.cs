@@ -84,7 +84,7 @@ class kGameScene : kScene, IHandler {
 	}
 
 	public void setGems(int gem) {
-		((kLabelControl)_controls[3]).text = string.Empty + gem.ToString();
+		((kLabelControl)_controls[3]).text = gem.ToString();
 	}
 
 	void hiddenStopScene(bool isHidden) {

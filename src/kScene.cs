@@ -14,7 +14,7 @@ public class kScene : kProtocol
 	protected Vector2 _scaleOffset;		// width and height offset when display
 	
 	private const float OffsetBoundBase = 30f;
-	private static float s_OffsetBound = 30f;
+	private static float s_OffsetBound = OffsetBoundBase;
 	
 	public kScene()
 	{
@@ -186,7 +186,7 @@ public class kScene : kProtocol
 			kButtonControl btn = (kButtonControl)ctrl;
 			btn.state = kControlState.Normal;
 			
-			MethodInfo methodInfo = this.GetType().GetMethod(((kButtonControl)ctrl).methodName);
+			MethodInfo methodInfo = this.GetType().GetMethod(btn.methodName);
 			
 			if(methodInfo != null)
                  methodInfo.Invoke(this, new object[]{ctrl});
@@ -197,7 +197,7 @@ public class kScene : kProtocol
 			
 			btn.state = kControlState.Normal;
 			
-			MethodInfo methodInfo = this.GetType().GetMethod(((kSwitchButtonControl)ctrl).methodName);
+			MethodInfo methodInfo = this.GetType().GetMethod(btn.methodName);
 			
 			if(methodInfo != null)
                  methodInfo.Invoke(this, new object[]{ctrl});

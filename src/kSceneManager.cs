@@ -336,13 +336,7 @@ public class kSceneManager : MonoBehaviour, IHandler
 
 	private string xmlFilename(kSceneType sceneType)
 	{
-		string filename = null;
-		
-	
-			filename = "Basecode/Datas/"+sceneType.ToString();//Based on resources
-
-		
-		return filename;
+		return "Basecode/Datas/"+sceneType.ToString();//Based on resources
 	}
 
 	private void ParseXML(kSceneType sceneType)
